@@ -267,6 +267,8 @@ namespace PieCollect {
         public GameMain() {
             Components.Add(new GamerServicesComponent(this));
             graphics = new GraphicsDeviceManager(this);
+            graphics.PreferredBackBufferWidth = 800;
+            graphics.PreferredBackBufferHeight = 600;
 
             //New viewport
             screen = new Viewport();
@@ -417,6 +419,9 @@ namespace PieCollect {
 
             p1.controller = 1;
             p2.controller = 2;
+
+            SignedInGamer.SignedOut += SignedInGamer_SignedOut;
+            StorageDevice.DeviceChanged += StorageDevice_DeviceChanged;
 
         }
 
@@ -1342,7 +1347,7 @@ namespace PieCollect {
                     Pause.Update(gameTime);
                     // Real time spent paused is recorded so it can be taken out of the round
                     // duration on the results screen and in lifetime stats.
-                    timeSpentPaused += gameTime.ElapsedRealTime.Milliseconds;
+                    timeSpentPaused += gameTime.ElapsedGameTime.Milliseconds;
 
                     switch (Pause.nextState()) {
                         case 1: {//options menu
@@ -1547,7 +1552,7 @@ namespace PieCollect {
                     if (prevGameState == 2) {
                         // Time on the options screen opened from pause counts as paused time, so
                         // it is not included in the round length.
-                        timeSpentPaused += gameTime.ElapsedRealTime.Milliseconds;
+                        timeSpentPaused += gameTime.ElapsedGameTime.Milliseconds;
                     }
 
                     GamePadState currentPad = GamePad.GetState(mainPlayer);
@@ -1659,7 +1664,7 @@ namespace PieCollect {
                         MediaPlayer.Play(songOption);
                     }
                     if (prevGameState == 2) {
-                        timeSpentPaused += gameTime.ElapsedRealTime.Milliseconds;
+                        timeSpentPaused += gameTime.ElapsedGameTime.Milliseconds;
                     }
 
                     GraphicsDevice.Clear(Color.Black);

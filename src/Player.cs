@@ -472,13 +472,13 @@ namespace PieCollect
                         if (speedtimer != 0)
                         {
                             speed = 10;
-                            // Player two's drain is timed against TotalRealTime, while player
-                            // one's uses TotalGameTime. p2LastBoost must always be set from the
-                            // same clock it is compared to.
-                            if (theGameTime.TotalRealTime.TotalMilliseconds - p2LastBoost.TotalMilliseconds >= 100)
+                            // Player two's drain is timed against TotalGameTime, like player
+                            // one's. p2LastBoost must always be set from the same clock it is
+                            // compared to.
+                            if (theGameTime.TotalGameTime.TotalMilliseconds - p2LastBoost.TotalMilliseconds >= 100)
                             {
                                 speedtimer--;
-                                p2LastBoost = theGameTime.TotalRealTime;
+                                p2LastBoost = theGameTime.TotalGameTime;
                             }
                         }
                         else
@@ -502,10 +502,10 @@ namespace PieCollect
                         if (speedtimer != 0)
                         {
                             speed = 10;
-                            if (theGameTime.TotalRealTime.TotalMilliseconds - p2LastBoost.TotalMilliseconds >= 100)
+                            if (theGameTime.TotalGameTime.TotalMilliseconds - p2LastBoost.TotalMilliseconds >= 100)
                             {
                                 speedtimer--;
-                                p2LastBoost = theGameTime.TotalRealTime;
+                                p2LastBoost = theGameTime.TotalGameTime;
                             }
                         }
                         else

@@ -1,0 +1,261 @@
+// Test helper: runs a scenario script beside GameMain, one game Update at a time, drives the
+// virtual pads, reads the game's fields and prints what it observed as key=value lines.
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace PieCollect.Tests
+{
+    public class Driver : DrawableGameComponent
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public readonly GameMain Main;
+        public Pads Pads;
+        public int Frames;
+        readonly int padCount;
+        readonly Action<Driver> script;
+        readonly SemaphoreSlim toScript = new SemaphoreSlim(0), toGame = new SemaphoreSlim(0);
+        readonly List<(string text, Vector2 position, float scale, bool rightAligned, double[] result)> reads = new();
+        string screenshot;
+        bool finished;
+
+        public Driver(GameMain game, int padCount, Action<Driver> script) : base(game)
+        {
+            Main = game;
+            this.padCount = padCount;
+            this.script = script;
+        }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+            Pads = new Pads(padCount);
+            new Thread(() =>
+            {
+                toScript.Wait();
+                try { script(this); }
+                catch (Exception e) { Report("error", e.GetType().Name + ": " + e.Message.Replace('\n', ' ')); }
+                finished = true;
+                toGame.Release();
+            }) { IsBackground = true }.Start();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            Frames++;
+            if (finished)
+            {
+                Game.Exit();
+                return;
+            }
+            toScript.Release();
+            toGame.Wait();
+        }
+
+        /// <summary>Lets the game run n updates.</summary>
+        public void Frame(int n = 1)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                toGame.Release();
+                toScript.Wait();
+            }
+        }
+
+        public void WaitFor(Func<bool> condition, int maxFrames, string what)
+        {
+            for (int i = 0; !condition(); i++)
+            {
+                if (i >= maxFrames)
+                    throw new TimeoutException("waited " + maxFrames + " frames for " + what);
+                Frame();
+            }
+        }
+
+        public void Report(string key, object value)
+        {
+            Console.WriteLine(key + "=" + value);
+        }
+
+        /// <summary>A field of GameMain, or of what it holds, by a dotted path such as "OptionScreen.HtPP".</summary>
+        public T Get<T>(string path)
+        {
+            object target = Main;
+            foreach (string name in path.Split('.'))
+                target = target.GetType().GetField(name, Fields).GetValue(target);
+            return (T)target;
+        }
+
+        public void Set(string path, object value)
+        {
+            int dot = path.LastIndexOf('.');
+            object target = dot < 0 ? Main : Get<object>(path.Substring(0, dot));
+            target.GetType().GetField(path.Substring(dot + 1), Fields).SetValue(target, value);
+        }
+
+        public int State => Main.gameState;
+
+        public void Hold(int pad, Pad button) => Pads.Button(pad, button, true);
+
+        public void Release(int pad, Pad button) => Pads.Button(pad, button, false);
+
+        /// <summary>Presses and releases a button, a few updates each, as a player would.</summary>
+        public void Tap(int pad, Pad button)
+        {
+            Hold(pad, button);
+            Frame(3);
+            Release(pad, button);
+            Frame(3);
+        }
+
+        /// <summary>Pushes the left stick one way for a few updates and lets it go.</summary>
+        public void Flick(int pad, float x, float y)
+        {
+            Pads.Stick(pad, x, y);
+            Frame(3);
+            Pads.Stick(pad, 0, 0);
+            Frame(3);
+        }
+
+        /// <summary>Splash, press-start screen and menu, with the save loaded, as one pad's player does it.</summary>
+        public void StartToMenu(int pad = 0)
+        {
+            WaitFor(() => State == 0, 600, "the splash");
+            Tap(pad, Pad.A);
+            WaitFor(() => State == -1, 60, "the press-start screen");
+            Tap(pad, Pad.Start);
+            WaitFor(() => State == 1, 60, "the menu");
+            WaitSaved();
+        }
+
+        public void WaitSaved()
+        {
+            Frame(2);
+            WaitFor(() => Get<object>("leaderboard") != null && !Get<bool>("saveInProgress"), 600, "the save data");
+        }
+
+        /// <summary>Moves the menu cursor down n entries and chooses with A.</summary>
+        public void Choose(int pad, int down)
+        {
+            for (int i = 0; i < down; i++)
+                Flick(pad, 0, -1);
+            Tap(pad, Pad.A);
+        }
+
+        /// <summary>Steers a player with the left stick until its centre reaches the target or the round stops.</summary>
+        public bool SteerTo(int pad, string player, Func<Vector2> target, int maxFrames = 900)
+        {
+            for (int i = 0; i < maxFrames && State == 2; i++)
+            {
+                Vector2 centre = Get<Vector2>(player + ".Position") + new Vector2(16, 16);
+                Vector2 way = target() - centre;
+                if (way.Length() < 4)
+                    break;
+                way.Normalize();
+                Pads.Stick(pad, way.X, -way.Y);
+                Frame();
+            }
+            Pads.Stick(pad, 0, 0);
+            Frame();
+            return State == 2;
+        }
+
+        public Vector2 PieCentre()
+        {
+            return Get<Vector2>("thePie.Position") + new Vector2(Get<int>("thePie.colliderX") / 2f, Get<int>("thePie.colliderY") / 2f);
+        }
+
+        /// <summary>Collects the pie with player one's pad; returns the score after it.</summary>
+        public int CollectPie(int pad = 0, string player = "p1", string scoreField = "score")
+        {
+            int before = Get<int>(scoreField);
+            for (int tries = 0; tries < 5 && Get<int>(scoreField) == before && State == 2; tries++)
+                SteerTo(pad, player, PieCentre);
+            return Get<int>(scoreField);
+        }
+
+        /// <summary>Chases the nearest orb once its spawn grace is over, until the round ends.</summary>
+        public void RunIntoOrb(int pad = 0)
+        {
+            WaitFor(() => Get<List<Enemy>>("enemies").Count > 0, 1, "an orb");
+            WaitFor(() => !Get<List<Enemy>>("enemies").Any(e => e.drawgodmode), 200, "the orbs' spawn grace");
+            for (int i = 0; i < 20 && State == 2; i++)
+                SteerTo(pad, "p1", () => Get<List<Enemy>>("enemies")[0].Position + new Vector2(8, 8), 120);
+            WaitFor(() => State == 3, 1, "the game over");
+        }
+
+        /// <summary>How well the screen shows this text drawn in the game's font, from 0 to 1.</summary>
+        public double Shows(string text, float x, float y, float scale = 1f, bool rightAligned = false)
+        {
+            double[] result = new double[] { -1 };
+            lock (reads)
+                reads.Add((text, new Vector2(x, y), scale, rightAligned, result));
+            WaitFor(() => result[0] >= 0, 120, "a drawn frame");
+            return result[0];
+        }
+
+        public void Screenshot(string path)
+        {
+            screenshot = path;
+            WaitFor(() => screenshot == null, 120, "a drawn frame");
+        }
+
+        public override void Draw(GameTime gameTime)
+        {
+            lock (reads)
+            {
+                if (reads.Count == 0 && screenshot == null)
+                    return;
+                int width = GraphicsDevice.PresentationParameters.BackBufferWidth, height = GraphicsDevice.PresentationParameters.BackBufferHeight;
+                Color[] screen = new Color[width * height];
+                GraphicsDevice.GetBackBufferData(screen);
+                if (screenshot != null)
+                {
+                    using (Texture2D shot = new Texture2D(GraphicsDevice, width, height))
+                    using (FileStream file = File.Create(screenshot))
+                    {
+                        shot.SetData(screen);
+                        shot.SaveAsPng(file, width, height);
+                    }
+                    screenshot = null;
+                }
+                SpriteFont font = Get<SpriteFont>("font");
+                foreach (var read in reads)
+                {
+                    Vector2 position = read.position;
+                    if (read.rightAligned)
+                        position.X -= font.MeasureString(read.text).X * read.scale;
+                    Color[] mine = new Color[width * height];
+                    using (RenderTarget2D target = new RenderTarget2D(GraphicsDevice, width, height))
+                    using (SpriteBatch batch = new SpriteBatch(GraphicsDevice))
+                    {
+                        GraphicsDevice.SetRenderTarget(target);
+                        GraphicsDevice.Clear(Color.Black);
+                        batch.Begin();
+                        batch.DrawString(font, read.text, position, Color.White, 0, Vector2.Zero, read.scale, SpriteEffects.None, 0);
+                        batch.End();
+                        GraphicsDevice.SetRenderTarget(null);
+                        target.GetData(mine);
+                    }
+                    int both = 0, either = 0;
+                    for (int i = 0; i < mine.Length; i++)
+                    {
+                        bool drawn = mine[i].R > 200, shown = screen[i].R > 200 && screen[i].G > 200 && screen[i].B > 200;
+                        Point p = new Point(i % width, i / width);
+                        bool near = p.X >= position.X - 4 && p.X <= position.X + font.MeasureString(read.text).X * read.scale + 4
+                            && p.Y >= position.Y - 4 && p.Y <= position.Y + font.LineSpacing * read.scale + 4;
+                        if (!near)
+                            continue;
+                        if (drawn && shown)
+                            both++;
+                        if (drawn || shown)
+                            either++;
+                    }
+                    read.result[0] = either == 0 ? 0 : (double)both / either;
+                }
+                reads.Clear();
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+// The test assembly is also the program that hosts GameMain for one scenario per process:
+// `dotnet PieCollect.Tests.dll <scenario> [paid]`. MonoGame cannot make a second Game in a process.
+using System.Reflection;
+using Microsoft.Xna.Framework.GamerServices;
+
+namespace PieCollect.Tests
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            MethodInfo scenario = typeof(Scenarios).GetMethod(args[0]);
+            if (args.Contains("paid"))
+                Guide.IsTrialMode = false;
+            using (GameMain game = new GameMain())
+            {
+                game.Components.Add(new Driver(game, 2, driver => scenario.Invoke(null, new object[] { driver })));
+                try
+                {
+                    game.Run();
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("crash=" + e.GetType().Name + ": " + e.Message.Replace('\n', ' '));
+                }
+            }
+            Console.Out.Flush();
+            Environment.Exit(0);
+            return 0;
+        }
+    }
+}
