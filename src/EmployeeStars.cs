@@ -32,14 +32,13 @@ namespace PieCollect
             // = 3.
             double scoreFactor = score / 100.0;
 
-            // These clamp checks use scoreFactor - usability, while the returned value is
-            // scoreFactor × (1 - usability), so results between the bounds can differ from what
-            // the check tested.
-            if (scoreFactor - (1 * usability) >= 10)
+            // Both clamp checks test the returned value; a NaN fails the lower one and reads 0.
+            double stars = scoreFactor * (1 - usability);
+            if (stars >= 10)
                 return 10;
-            else if (scoreFactor - (1 * usability) <= 0)
+            else if (!(stars > 0))
                 return 0;
-            return scoreFactor * (1 - usability);
+            return stars;
         }
     }
 }

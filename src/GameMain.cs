@@ -288,7 +288,7 @@ namespace PieCollect {
             p1.y = 0;
             p1.animated = true;
             p1.animationend = 352;
-            p2.y = 0;
+            p2.y = 32;
             p2.animated = true;
             p2.animationend = 352;
             thePie = new Pie();
@@ -1356,15 +1356,17 @@ namespace PieCollect {
                                 break;
                             }
                         case 2: {//back to main menu
-                                // roundTimeEnd is set when leaving to the menu. resetGame is not
-                                // called on this path.
+                                // roundTimeEnd is set when leaving to the menu, before resetGame
+                                // ends the round, so that the next round starts unpaused.
                                 roundTimeEnd = DateTime.Now; //Need to reset this for pause accounting
+                                resetGame();
                                 gameState = 1;
                                 break;
                             }
                         // A restart runs resetGame, which sets gameState to 0, so gameState must
                         // be set to 2 after that call.
                         case 3: {//restart game
+                                roundTimeEnd = DateTime.Now;
                                 resetGame();
                                 roundTimeStart = DateTime.Now;
                                 gameState = 2;
@@ -3100,8 +3102,7 @@ namespace PieCollect {
             lifetimeScore += score;
 
             TimeSpan timeSpentPause = new TimeSpan(0, 0, 0, 0, timeSpentPaused);
-            // This uses roundTimeEnd from the last game over or menu exit. A restart from pause
-            // reuses the earlier end time.
+            // This uses roundTimeEnd from the last game over, menu exit or restart from pause.
             TimeSpan roundTime = roundTimeEnd - roundTimeStart - timeSpentPause; //game play time
             lifetimePlaytime += (int) roundTime.TotalSeconds;
             lifetimeNumPowerUps += numPowerUps;
@@ -3109,7 +3110,7 @@ namespace PieCollect {
             lifetimeOrbsDeleted += orbsdestroyed;
 
             //Only applies to solo mode... sorry pvp
-            if (lifetimeOrbsDeleted >= 1000) {
+            if (unlocks.unlockbigorb(lifetimeOrbsDeleted)) {
                 bigorbUnlocked = true;
                 if (!wasBigorbUnlocked) {
                     Thread bgThread = new Thread(DisplayUnlockOverlay);
@@ -3533,10 +3534,11 @@ namespace PieCollect {
                 + lifetimeQuiff + "|" + lifetimeBigorb + "|" + lifetimeSilence);
             String[] scores = leaderboard.getTopScores();
             for (int i = 1; i <= 10; ++i) {
-                // Each entry from getTopScores is space-separated. Replacing the spaces with '|'
-                // produces the "rank|name|score" layout that CheckSaveData splits. A name
-                // containing a space would add an extra field.
-                tw.WriteLine(i + "|" + scores[i].Replace(' ', '|'));
+                // Each entry from getTopScores is "name score". Splitting it at its last space
+                // produces the "rank|name|score" layout that CheckSaveData splits, so a name
+                // padded with spaces stays one field.
+                int lastSpace = scores[i].LastIndexOf(' ');
+                tw.WriteLine(i + "|" + scores[i].Substring(0, lastSpace) + "|" + scores[i].Substring(lastSpace + 1));
             }
 
             tw.Close();

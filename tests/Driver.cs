@@ -135,18 +135,20 @@ namespace PieCollect.Tests
             WaitFor(() => Get<object>("leaderboard") != null && !Get<bool>("saveInProgress"), 600, "the save data");
         }
 
-        /// <summary>Moves the menu cursor down n entries and chooses with A.</summary>
-        public void Choose(int pad, int down)
+        /// <summary>Moves a menu's cursor (by its index field, such as "Pause.cursorindex") down to an entry and chooses it with A.</summary>
+        public void Pick(string cursor, int entry, int pad = 0)
         {
-            for (int i = 0; i < down; i++)
+            for (int i = 0; i < 8 && Get<int>(cursor) != entry; i++)
                 Flick(pad, 0, -1);
+            if (Get<int>(cursor) != entry)
+                throw new InvalidOperationException(cursor + " never reached " + entry);
             Tap(pad, Pad.A);
         }
 
         /// <summary>Steers a player with the left stick until its centre reaches the target or the round stops.</summary>
-        public bool SteerTo(int pad, string player, Func<Vector2> target, int maxFrames = 900)
+        public bool SteerTo(int pad, string player, Func<Vector2> target, int maxFrames = 900, Func<bool> done = null)
         {
-            for (int i = 0; i < maxFrames && State == 2; i++)
+            for (int i = 0; i < maxFrames && State == 2 && (done == null || !done()); i++)
             {
                 Vector2 centre = Get<Vector2>(player + ".Position") + new Vector2(16, 16);
                 Vector2 way = target() - centre;
@@ -171,15 +173,15 @@ namespace PieCollect.Tests
         {
             int before = Get<int>(scoreField);
             for (int tries = 0; tries < 5 && Get<int>(scoreField) == before && State == 2; tries++)
-                SteerTo(pad, player, PieCentre);
+                SteerTo(pad, player, PieCentre, 900, () => Get<int>(scoreField) != before);
             return Get<int>(scoreField);
         }
 
         /// <summary>Chases the nearest orb once its spawn grace is over, until the round ends.</summary>
         public void RunIntoOrb(int pad = 0)
         {
-            WaitFor(() => Get<List<Enemy>>("enemies").Count > 0, 1, "an orb");
-            WaitFor(() => !Get<List<Enemy>>("enemies").Any(e => e.drawgodmode), 200, "the orbs' spawn grace");
+            WaitFor(() => State != 2 || Get<List<Enemy>>("enemies").Count > 0, 1, "an orb");
+            WaitFor(() => State != 2 || !Get<List<Enemy>>("enemies").Any(e => e.drawgodmode), 200, "the orbs' spawn grace");
             for (int i = 0; i < 20 && State == 2; i++)
                 SteerTo(pad, "p1", () => Get<List<Enemy>>("enemies")[0].Position + new Vector2(8, 8), 120);
             WaitFor(() => State == 3, 1, "the game over");
@@ -238,21 +240,37 @@ namespace PieCollect.Tests
                         GraphicsDevice.SetRenderTarget(null);
                         target.GetData(mine);
                     }
-                    int both = 0, either = 0;
-                    for (int i = 0; i < mine.Length; i++)
+                    // Text pixels: more than half covered in my drawing, and more than half way from the
+                    // background (the median of the pixels my drawing leaves bare) to white on the screen.
+                    Vector2 size = font.MeasureString(read.text) * read.scale;
+                    Rectangle box = Rectangle.Intersect(new Rectangle((int)position.X - 4, (int)position.Y - 4, (int)size.X + 8, (int)size.Y + 8), new Rectangle(0, 0, width, height));
+                    List<int> bare = new List<int>();
+                    for (int y = box.Top; y < box.Bottom; y++)
+                        for (int x = box.Left; x < box.Right; x++)
+                            if (mine[y * width + x].R == 0)
+                                bare.Add(screen[y * width + x].R);
+                    bare.Sort();
+                    int background = bare.Count == 0 ? 0 : bare[bare.Count / 2];
+                    // Screens that are not cleared between frames build their text up towards white, so
+                    // the best of three coverage thresholds for my drawing counts.
+                    double best = 0;
+                    foreach (int threshold in new[] { 20, 64, 127 })
                     {
-                        bool drawn = mine[i].R > 200, shown = screen[i].R > 200 && screen[i].G > 200 && screen[i].B > 200;
-                        Point p = new Point(i % width, i / width);
-                        bool near = p.X >= position.X - 4 && p.X <= position.X + font.MeasureString(read.text).X * read.scale + 4
-                            && p.Y >= position.Y - 4 && p.Y <= position.Y + font.LineSpacing * read.scale + 4;
-                        if (!near)
-                            continue;
-                        if (drawn && shown)
-                            both++;
-                        if (drawn || shown)
-                            either++;
+                        int both = 0, either = 0;
+                        for (int y = box.Top; y < box.Bottom; y++)
+                            for (int x = box.Left; x < box.Right; x++)
+                            {
+                                Color shownColour = screen[y * width + x];
+                                bool drawn = mine[y * width + x].R > threshold;
+                                bool shown = shownColour.R == shownColour.G && shownColour.G == shownColour.B && (shownColour.R - background) * 2 > 255 - background;
+                                if (drawn && shown)
+                                    both++;
+                                if (drawn || shown)
+                                    either++;
+                            }
+                        best = Math.Max(best, either == 0 ? 0 : (double)both / either);
                     }
-                    read.result[0] = either == 0 ? 0 : (double)both / either;
+                    read.result[0] = best;
                 }
                 reads.Clear();
             }

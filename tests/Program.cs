@@ -1,6 +1,5 @@
 // The test assembly is also the program that hosts GameMain for one scenario per process:
 // `dotnet PieCollect.Tests.dll <scenario> [paid]`. MonoGame cannot make a second Game in a process.
-using System.Reflection;
 using Microsoft.Xna.Framework.GamerServices;
 
 namespace PieCollect.Tests
@@ -9,15 +8,21 @@ namespace PieCollect.Tests
     {
         public static int Main(string[] args)
         {
-            MethodInfo scenario = typeof(Scenarios).GetMethod(args[0]);
+            Action<Driver> scenario = typeof(Scenarios).GetMethod(args[0]).CreateDelegate<Action<Driver>>();
             if (args.Contains("paid"))
                 Guide.IsTrialMode = false;
+            bool scriptEnded = false;
             using (GameMain game = new GameMain())
             {
-                game.Components.Add(new Driver(game, 2, driver => scenario.Invoke(null, new object[] { driver })));
+                game.Components.Add(new Driver(game, 2, driver =>
+                {
+                    scenario(driver);
+                    scriptEnded = true;
+                }));
                 try
                 {
                     game.Run();
+                    Console.WriteLine("gameEnded=" + !scriptEnded);
                 }
                 catch (Exception e)
                 {
