@@ -18,7 +18,7 @@ namespace PieCollect.Tests
         readonly SemaphoreSlim toScript = new SemaphoreSlim(0), toGame = new SemaphoreSlim(0);
         readonly List<(string text, Vector2 position, float scale, bool rightAligned, double[] result)> reads = new();
         string screenshot;
-        bool finished;
+        bool finished, waitingForTick;
 
         public Driver(GameMain game, int padCount, Action<Driver> script) : base(game)
         {
@@ -49,8 +49,18 @@ namespace PieCollect.Tests
                 Game.Exit();
                 return;
             }
+            // MonoGame reads SDL's input once a tick, and a tick that catches up runs several
+            // updates: after a pad change the script waits for the next tick, so that the game's
+            // update before each later step has seen it.
+            if (waitingForTick)
+                return;
             toScript.Release();
             toGame.Wait();
+            if (Pads.Changed)
+            {
+                Pads.Changed = false;
+                waitingForTick = true;
+            }
         }
 
         /// <summary>Lets the game run n updates.</summary>
@@ -205,6 +215,7 @@ namespace PieCollect.Tests
 
         public override void Draw(GameTime gameTime)
         {
+            waitingForTick = false;
             lock (reads)
             {
                 if (reads.Count == 0 && screenshot == null)

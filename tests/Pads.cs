@@ -12,6 +12,9 @@ namespace PieCollect.Tests
     {
         struct SdlGuid { public ulong Low, High; }
 
+        /// <summary>Set on every change, for the driver to wait until the game reads it.</summary>
+        public bool Changed;
+
         readonly IntPtr sdl;
         readonly List<IntPtr> joysticks = new List<IntPtr>();
 
@@ -43,6 +46,7 @@ namespace PieCollect.Tests
 
         public void Button(int pad, Pad button, bool down)
         {
+            Changed = true;
             ((delegate* unmanaged<IntPtr, int, byte, int>)Export("SDL_JoystickSetVirtualButton"))(joysticks[pad], (int)button, (byte)(down ? 1 : 0));
         }
 
@@ -61,6 +65,7 @@ namespace PieCollect.Tests
 
         void Axis(int pad, int axis, float value)
         {
+            Changed = true;
             ((delegate* unmanaged<IntPtr, int, short, int>)Export("SDL_JoystickSetVirtualAxis"))(joysticks[pad], axis, (short)(value * 32767));
         }
 
@@ -91,6 +96,7 @@ namespace PieCollect.Tests
 
         void Push(byte* ev)
         {
+            Changed = true;
             ((delegate* unmanaged<byte*, int>)Export("SDL_PushEvent"))(ev);
         }
     }

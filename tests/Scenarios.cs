@@ -63,10 +63,11 @@ namespace PieCollect.Tests
             else
                 d.Pads.Stick(pad, 1, 0);
             d.Frame(10);
+            float moved = d.Get<Vector2>(player + ".Position").X - before;
             d.Release(pad, Pad.DPadRight);
             d.Pads.Stick(pad, 0, 0);
             d.Frame(2);
-            return d.Get<Vector2>(player + ".Position").X - before;
+            return moved;
         }
 
         /// <summary>From the menu, opens Options, then Controls, toggles the setting on one row and goes back.</summary>
@@ -193,8 +194,8 @@ namespace PieCollect.Tests
             d.Frame(3);
             float before = d.Get<Vector2>("p1.Position").X;
             d.Frame(5);
-            d.Pads.Stick(0, 0, 0);
             float step = (d.Get<Vector2>("p1.Position").X - before) / 5;
+            d.Pads.Stick(0, 0, 0);
             d.Frame(3);
             return step;
         }
@@ -434,6 +435,8 @@ namespace PieCollect.Tests
             d.Tap(1, Pad.Start);
             d.Report("round", d.State + "," + d.Get<int>("MenuScreen.gametype"));
             d.Report("p2row", d.Get<int>("p2.y"));
+            // The joining Start is still held as the round begins, so the round opens paused.
+            d.Tap(1, Pad.B);
             float p2Before = d.Get<Vector2>("p2.Position").X;
             d.Report("p1moves", MoveRight(d, false));
             d.Report("p2still", d.Get<Vector2>("p2.Position").X - p2Before);
