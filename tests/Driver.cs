@@ -17,7 +17,6 @@ namespace PieCollect.Tests
         readonly Action<Driver> script;
         readonly SemaphoreSlim toScript = new SemaphoreSlim(0), toGame = new SemaphoreSlim(0);
         readonly List<(string text, Vector2 position, float scale, bool rightAligned, double[] result)> reads = new();
-        string screenshot;
         bool finished, waitingForTick;
 
         public Driver(GameMain game, int padCount, Action<Driver> script) : base(game)
@@ -193,7 +192,12 @@ namespace PieCollect.Tests
             WaitFor(() => State != 2 || Get<List<Enemy>>("enemies").Count > 0, 1, "an orb");
             WaitFor(() => State != 2 || !Get<List<Enemy>>("enemies").Any(e => e.drawgodmode), 200, "the orbs' spawn grace");
             for (int i = 0; i < 20 && State == 2; i++)
-                SteerTo(pad, "p1", () => Get<List<Enemy>>("enemies")[0].Position + new Vector2(8, 8), 120);
+                SteerTo(pad, "p1", () =>
+                {
+                    // With orbs away on, touching an orb removes it; the next pie brings another.
+                    List<Enemy> orbs = Get<List<Enemy>>("enemies");
+                    return orbs.Count > 0 ? orbs[0].Position + new Vector2(8, 8) : PieCentre();
+                }, 120);
             WaitFor(() => State == 3, 1, "the game over");
         }
 
@@ -207,32 +211,16 @@ namespace PieCollect.Tests
             return result[0];
         }
 
-        public void Screenshot(string path)
-        {
-            screenshot = path;
-            WaitFor(() => screenshot == null, 120, "a drawn frame");
-        }
-
         public override void Draw(GameTime gameTime)
         {
             waitingForTick = false;
             lock (reads)
             {
-                if (reads.Count == 0 && screenshot == null)
+                if (reads.Count == 0)
                     return;
                 int width = GraphicsDevice.PresentationParameters.BackBufferWidth, height = GraphicsDevice.PresentationParameters.BackBufferHeight;
                 Color[] screen = new Color[width * height];
                 GraphicsDevice.GetBackBufferData(screen);
-                if (screenshot != null)
-                {
-                    using (Texture2D shot = new Texture2D(GraphicsDevice, width, height))
-                    using (FileStream file = File.Create(screenshot))
-                    {
-                        shot.SetData(screen);
-                        shot.SaveAsPng(file, width, height);
-                    }
-                    screenshot = null;
-                }
                 SpriteFont font = Get<SpriteFont>("font");
                 foreach (var read in reads)
                 {

@@ -10,7 +10,10 @@ namespace PieCollect.Tests
 
     public unsafe class Pads
     {
+        // SDL_JoystickGUID, 16 bytes passed by value; only SDL reads and writes it.
+#pragma warning disable CS0649
         struct SdlGuid { public ulong Low, High; }
+#pragma warning restore CS0649
 
         /// <summary>Set on every change, for the driver to wait until the game reads it.</summary>
         public bool Changed;
@@ -27,10 +30,10 @@ namespace PieCollect.Tests
             var guidString = (delegate* unmanaged<SdlGuid, byte*, int, void>)Export("SDL_JoystickGetGUIDString");
             var addMapping = (delegate* unmanaged<byte*, int>)Export("SDL_GameControllerAddMapping");
             var open = (delegate* unmanaged<int, IntPtr>)Export("SDL_JoystickOpen");
+            byte* guid = stackalloc byte[64];
             for (int i = 0; i < count; i++)
             {
                 int device = attach(2, 6, 15, 0);
-                byte* guid = stackalloc byte[64];
                 guidString(deviceGuid(device), guid, 64);
                 string mapping = Marshal.PtrToStringUTF8((IntPtr)guid) + ",Virtual Pad,a:b0,b:b1,x:b2,y:b3,back:b4,guide:b5,start:b6,leftstick:b7,rightstick:b8,leftshoulder:b9,rightshoulder:b10,dpup:b11,dpdown:b12,dpleft:b13,dpright:b14,leftx:a0,lefty:a1,rightx:a2,righty:a3,lefttrigger:a4,righttrigger:a5,";
                 fixed (byte* text = Encoding.UTF8.GetBytes(mapping + "\0"))

@@ -51,7 +51,7 @@ namespace PieCollect.Tests
                 Choose(d, 0);
             else
                 d.Tap(0, Pad.A);
-            d.WaitFor(() => d.State == 2, 30, "a round " + d.State + " " + d.Get<int>("MenuScreen.cursorindex"));
+            d.WaitFor(() => d.State == 2, 30, "a round");
         }
 
         /// <summary>How far player one moves in 10 updates with the stick pushed right or the d-pad held right.</summary>
@@ -308,7 +308,6 @@ namespace PieCollect.Tests
             d.CollectPie();
             d.RunIntoOrb();
             d.Frame(5);
-            d.Screenshot("/tmp/gameover.png");
             int score = d.Get<int>("score"), orbs = d.Get<int>("orbsdestroyed"), powerUps = d.Get<int>("numPowerUps");
             d.Report("showsScore", d.Shows(score.ToString(), 589, 160, 1.3f, true));
             d.Report("showsWrongScore", d.Shows((score + 1).ToString(), 589, 160, 1.3f, true));
