@@ -1356,8 +1356,8 @@ namespace PieCollect {
                                 break;
                             }
                         case 2: {//back to main menu
-                                // roundTimeEnd is set when leaving to the menu, before resetGame
-                                // ends the round, so that the next round starts unpaused.
+                                // roundTimeEnd is set before resetGame records and ends the round,
+                                // so that Start Game on the menu begins a new, unpaused round.
                                 roundTimeEnd = DateTime.Now; //Need to reset this for pause accounting
                                 resetGame();
                                 gameState = 1;

@@ -225,11 +225,10 @@ namespace PieCollect.Tests
             d.Release(0, Pad.RightShoulder);
         }
 
-        public static void PowerUp(Driver d)
+        /// <summary>Collects pies until a power-up shows, and goes for it, until the counter moves.</summary>
+        static void CollectPowerUp(Driver d, string counter)
         {
-            d.StartToMenu();
-            StartRound(d);
-            while (d.Get<int>("numPowerUps") == 0)
+            while (d.Get<int>(counter) == 0)
             {
                 if (d.State == 3)
                     StartRound(d);
@@ -237,6 +236,13 @@ namespace PieCollect.Tests
                 if (d.Get<bool>("doPickup"))
                     d.SteerTo(0, "p1", () => d.Get<Vector2>("pickup.Position") + new Vector2(16, 16));
             }
+        }
+
+        public static void PowerUp(Driver d)
+        {
+            d.StartToMenu();
+            StartRound(d);
+            CollectPowerUp(d, "numPowerUps");
             int effect = d.Get<int>("effectnum");
             d.Frame(2);
             string[] flags = { "", "bigpieeffect", "smallsweepereffect", "scoreupeffect", "orbawayeffect", "picniceffect" };
@@ -257,14 +263,7 @@ namespace PieCollect.Tests
             d.Report("scheme", d.Get<int>("OptionScreen.blanketScheme"));
             StartRound(d);
             d.Set("Rand", new BlanketDraw());
-            while (d.Get<int>("numberBlankets") == 0)
-            {
-                if (d.State == 3)
-                    StartRound(d);
-                d.CollectPie();
-                if (d.Get<bool>("doPickup"))
-                    d.SteerTo(0, "p1", () => d.Get<Vector2>("pickup.Position") + new Vector2(16, 16));
-            }
+            CollectPowerUp(d, "numberBlankets");
             d.Frame(10);
             d.Report("stocked", d.Get<int>("numberBlankets"));
             d.Report("outBefore", d.Get<bool>("picniceffect"));
