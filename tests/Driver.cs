@@ -12,7 +12,6 @@ namespace PieCollect.Tests
 
         public readonly GameMain Main;
         public Pads Pads;
-        public int Frames;
         readonly int padCount;
         readonly Action<Driver> script;
         readonly SemaphoreSlim toScript = new SemaphoreSlim(0), toGame = new SemaphoreSlim(0);
@@ -42,7 +41,6 @@ namespace PieCollect.Tests
 
         public override void Update(GameTime gameTime)
         {
-            Frames++;
             if (finished)
             {
                 Game.Exit();
