@@ -134,9 +134,7 @@ namespace PieCollect.Tests
         {
             WriteSave("false|false|false|false|false", "0|0|0|0|0|0|0|0|0", new[] { 50, 45, 40, 35, 30, 25, 20, 15, 10, 5 });
             d.StartToMenu();
-            StartRound(d);
-            d.CollectPie();
-            d.RunIntoOrb();
+            LoseARound(d);
             d.Report("score", d.Get<int>("score"));
             d.WaitFor(() => Guide.IsVisible, 10, "the keyboard guide");
             d.Pads.Text("P");
@@ -185,6 +183,14 @@ namespace PieCollect.Tests
             ToggleControl(d, 2);
             StartRound(d);
             d.Report("dpadAfter", MoveRight(d, true));
+        }
+
+        /// <summary>Starts a solo round, collects a pie so that an orb comes, and runs into it.</summary>
+        static void LoseARound(Driver d)
+        {
+            StartRound(d);
+            d.CollectPie();
+            d.RunIntoOrb();
         }
 
         /// <summary>Player one's step per update with the stick held right, once it has settled.</summary>
@@ -303,9 +309,7 @@ namespace PieCollect.Tests
         public static void GameOver(Driver d)
         {
             d.StartToMenu();
-            StartRound(d);
-            d.CollectPie();
-            d.RunIntoOrb();
+            LoseARound(d);
             d.Frame(5);
             int score = d.Get<int>("score"), orbs = d.Get<int>("orbsdestroyed"), powerUps = d.Get<int>("numPowerUps");
             d.Report("showsScore", d.Shows(score.ToString(), 589, 160, 1.3f, true));
@@ -417,9 +421,7 @@ namespace PieCollect.Tests
         {
             WriteSave("false|false|false|false|false", "0|0|0|0|1000|0|0|0|0", new[] { 900, 800, 700, 600, 500, 400, 300, 200, 100, 50 });
             d.StartToMenu();
-            StartRound(d);
-            d.CollectPie();
-            d.RunIntoOrb();
+            LoseARound(d);
             d.Tap(0, Pad.B);
             d.Frame(5);
             d.Report("unlocked", d.Get<bool[]>("OptionScreen.unlocked")[5]);
