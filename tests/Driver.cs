@@ -184,18 +184,25 @@ namespace PieCollect.Tests
             return Get<int>(scoreField);
         }
 
-        /// <summary>Chases the nearest orb once its spawn grace is over, until the round ends.</summary>
+        /// <summary>Chases an orb with player one until the round ends. While the orb cannot end
+        /// the round (in its spawn grace, or with orbs away on) the player keeps clear of it.</summary>
         public void RunIntoOrb(int pad = 0)
         {
-            WaitFor(() => State != 2 || Get<List<Enemy>>("enemies").Count > 0, 1, "an orb");
-            WaitFor(() => State != 2 || !Get<List<Enemy>>("enemies").Any(e => e.drawgodmode), 200, "the orbs' spawn grace");
-            for (int i = 0; i < 20 && State == 2; i++)
-                SteerTo(pad, "p1", () =>
-                {
-                    // With orbs away on, touching an orb removes it; the next pie brings another.
-                    List<Enemy> orbs = Get<List<Enemy>>("enemies");
-                    return orbs.Count > 0 ? orbs[0].Position + new Vector2(8, 8) : PieCentre();
-                }, 120);
+            for (int i = 0; i < 3600 && State == 2; i++)
+            {
+                // With no orb on the field, the next pie brings one.
+                List<Enemy> orbs = Get<List<Enemy>>("enemies");
+                Enemy orb = orbs.FirstOrDefault(e => !e.drawgodmode) ?? orbs.FirstOrDefault();
+                Vector2 way = (orb == null ? PieCentre() : orb.Position + new Vector2(8, 8)) - (Get<Vector2>("p1.Position") + new Vector2(16, 16));
+                if (orb != null && (orb.drawgodmode || Get<bool>("orbawayeffect")))
+                    way = way.Length() < 64 ? -way : Vector2.Zero;
+                if (way != Vector2.Zero)
+                    way.Normalize();
+                Pads.Stick(pad, way.X, -way.Y);
+                Frame();
+            }
+            Pads.Stick(pad, 0, 0);
+            Frame();
             WaitFor(() => State == 3, 1, "the game over");
         }
 
