@@ -229,6 +229,7 @@ namespace PieCollect {
         bool buttonWasPressed2;
 
         bool saveInProgress;
+        readonly object saveLock = new object();
         Sprite2D saveOverlay;
 
         bool highScoreChecked;
@@ -1294,9 +1295,9 @@ namespace PieCollect {
                                     if (orbawayeffect) {
                                         enemies.Remove(enemies[i]);
                                         enemiesNumber--;
-                                        // In two-player mode, orbs p2 destroys still add to score,
-                                        // while the orb count goes to orbsdestroyed2.
-                                        score++;
+                                        // In two-player mode, orbs p2 destroys add to score2 and
+                                        // orbsdestroyed2.
+                                        score2++;
                                         orbsdestroyed2++;
                                         OrbDelete.Play();
                                         break;
@@ -1445,10 +1446,10 @@ namespace PieCollect {
 
                     if (!highScoreChecked) {
                         // The high-score check runs once per game over, and only for solo,
-                        // non-trial games. The score is first tested with the name "test" and the
-                        // final false argument, and the real name is entered later in
-                        // GetTextFromPlayer.
-                        if (!Guide.IsTrialMode && MenuScreen.gametype != 1 && leaderboard.enterNewScore(score, "test", false)) {
+                        // non-trial games with a leaderboard, which only a storage device loads.
+                        // The score is first tested with the name "test" and the final false
+                        // argument, and the real name is entered later in GetTextFromPlayer.
+                        if (!Guide.IsTrialMode && MenuScreen.gametype != 1 && leaderboard != null && leaderboard.enterNewScore(score, "test", false)) {
                             if (!Guide.IsVisible) {
                                 string message = "Enter Initials";
                                 string description = "You got a High Score!\nPlease enter your initials (up to 3 characters):";
@@ -2165,10 +2166,10 @@ namespace PieCollect {
                         spriteBatch.DrawString(font, "" + (numPowerUps + numPowerUpsP2), new Vector2(posX + width - stringSize.X - END_GAME_RIGHT_BUFFER, 301), Color.White, 0, Vector2.Zero, titleScale, SpriteEffects.None, 0);
 
                         double playerOneStars = EmployeeStars.calculateStars(score, orbsdestroyed, (int) (timeinSafe1 / 1000), (int) System.Math.Floor(p1.getSecondsBoosting()), numPowerUps, (int) playTime1.TotalSeconds);
-                        // Each player's stars come from their own score and orbs, but both use the
-                        // same round length and p1's power-up count. The winner is the player with
-                        // more stars, and equal values show TIE.
-                        double playerTwoStars = EmployeeStars.calculateStars(score2, orbsdestroyed2, timeinSafe2 / 1000, (int) System.Math.Floor(p2.getSecondsBoosting()), numPowerUps, (int) playTime1.TotalSeconds);
+                        // Each player's stars come from their own score, orbs and power-ups, over
+                        // the same round length. The winner is the player with more stars, and
+                        // equal values show TIE.
+                        double playerTwoStars = EmployeeStars.calculateStars(score2, orbsdestroyed2, timeinSafe2 / 1000, (int) System.Math.Floor(p2.getSecondsBoosting()), numPowerUpsP2, (int) playTime1.TotalSeconds);
 
                         string winner = "";
                         if (playerOneStars > playerTwoStars) {
@@ -2541,7 +2542,7 @@ namespace PieCollect {
                 case 7: {//Leaderboard
                     // This state reads leaderboard, which is only created once a storage device
                     // has loaded or created the save. Any failure while drawing goes to
-                    // HandleDevice2.
+                    // HandleDevice, which re-prompts for a device without blocking on a save.
                     try {
                         leaderboardBackground.Draw(spriteBatch);
 
@@ -2628,7 +2629,7 @@ namespace PieCollect {
                         spriteBatch.DrawString(font, mostDevsImpressed.ToString(), new Vector2(statsLeft, listTop + statLine++ * lineHeight), Color.White);
                     }
                     catch (Exception) {
-                        HandleDevice2();
+                        HandleDevice();
                     }
                     break;
                 }
@@ -2987,9 +2988,9 @@ namespace PieCollect {
                 }
                 for (int i = 0; i < enemiesNumber; i++) {
                     if (enemies[i].collideBlanket(blanket1) == 1) {
-                        // Orbs cleared by p2's blanket still add to score, not score2.
+                        // Orbs cleared by p2's blanket add to score2.
                         removeEnemy(i);
-                        score++;
+                        score2++;
                     }
                 }
                 if (blanket1.x < 800) {
@@ -3166,6 +3167,7 @@ namespace PieCollect {
         numPowerUps = 0;
         numPowerUpsP2 = 0;
         p1.setSecondsBoosting(0);
+        p2.setSecondsBoosting(0);
         timeinSafe2 = 0;
 
         highScoreChecked = false;
@@ -3309,9 +3311,12 @@ namespace PieCollect {
         }
 
         // A null device means the selector was cancelled. Setting triggerFirstSave again makes
-        // menu state 1 show the selector on its next active frame.
+        // menu state 1 show the selector on its next active frame. A failed save or load keeps
+        // saveInProgress set while it re-prompts; with no device no CheckSaveData will clear it,
+        // so it is cleared here.
         if (device == null) {
             triggerFirstSave = true; //No save device was selected, if a device is connected when signing in (ie. dashboard blade) we want to prompt the user
+            saveInProgress = false;
         }
     }
 
@@ -3508,11 +3513,14 @@ namespace PieCollect {
     private void SaveNewScores() {
         try {
             // This blocks the calling thread until any other save or device check finishes,
-            // because only one writer may hold the save file at a time.
-            do {
+            // because only one writer may hold the save file at a time. The lock lets only one
+            // waiting save take the flag.
+            lock (saveLock) {
+                do {
+                }
+                while (saveInProgress);
+                saveInProgress = true; //Indicate to user that saving is in progress
             }
-            while (saveInProgress);
-            saveInProgress = true; //Indicate to user that saving is in progress
 
             // In trial mode the unlock fields themselves are cleared before writing. The flags are
             // therefore lost in memory for the rest of the session too, not only in the file.

@@ -211,6 +211,11 @@ namespace PieCollect
 
         public void Update(GameTime theGameTime)
         {
+            // nextState returns a choice on every call in its frame, so A still down from that
+            // frame becomes the previous state here, and holding A does not choose again.
+            if (padOne.Buttons.A == ButtonState.Pressed)
+                oldPadOne = padOne;
+
             timer++;
 
             timePassed += theGameTime.ElapsedGameTime.Milliseconds;

@@ -765,8 +765,8 @@ namespace PieCollect
             {
                 GamePadState CState = GamePad.GetState(mainPlayer);
 
-                // Neutral means the stick inside ±0.25 and both D-pad directions released. Only
-                // then is the pad's lock lifted.
+                // Neutral means the stick inside ±0.25 and both D-pad directions released. Then
+                // the pad's lock is lifted at once; the timer below lifts both for key-repeat.
                 if ((CState.ThumbSticks.Left.Y <= 0.25) && (CState.ThumbSticks.Left.Y >= -0.25) && (GamePad.GetState(mainPlayer).DPad.Down == ButtonState.Released) && 
                     (GamePad.GetState(mainPlayer).DPad.Up == ButtonState.Released))
                 {
@@ -790,6 +790,7 @@ namespace PieCollect
                 {
                     timer = 0;
                     moved = false;
+                    moved2 = false;
                 }
 
                 /* This block of code removes the seop menu options from the re-cursor indexing - 

@@ -267,7 +267,7 @@ namespace PieCollect
                 {
                     // The third slot returns 4 when the main pad released A and 5 when only the
                     // second pad did, so callers can tell which pad chose it.
-                    if (pressed == true)
+                    if (pressed == true && GamePad.GetState(mainPlayer).Buttons.A == ButtonState.Released)
                     {
                         pressed = false;
                         pressed2 = false;

@@ -284,9 +284,8 @@ namespace PieCollect
                                 // second.
                                 p1LastBoost = theGameTime.TotalGameTime;
                             }
-                            // Only the first-controller branches add to timeBoosted and
-                            // millisecondsBoosting and set haveBoosted. Boosts made through
-                            // controller 2 leave them unchanged.
+                            // Only the first-controller branches add to timeBoosted and set
+                            // haveBoosted. Both controllers add to millisecondsBoosting.
                             timeBoosted += theGameTime.ElapsedGameTime.Milliseconds;
                             haveBoosted = true;
                             millisecondsBoosting += theGameTime.ElapsedGameTime.Milliseconds;
@@ -480,6 +479,7 @@ namespace PieCollect
                                 speedtimer--;
                                 p2LastBoost = theGameTime.TotalGameTime;
                             }
+                            millisecondsBoosting += theGameTime.ElapsedGameTime.Milliseconds;
                         }
                         else
                         {
@@ -507,6 +507,7 @@ namespace PieCollect
                                 speedtimer--;
                                 p2LastBoost = theGameTime.TotalGameTime;
                             }
+                            millisecondsBoosting += theGameTime.ElapsedGameTime.Milliseconds;
                         }
                         else
                         {
@@ -608,7 +609,7 @@ namespace PieCollect
 
         public void setSecondsBoosting(float value)
         {
-            millisecondsBoosting = value;
+            millisecondsBoosting = value * 1000;
         }
 
         /// <summary>

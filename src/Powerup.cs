@@ -77,6 +77,8 @@ namespace PieCollect
         {
             assignNewPosition(screen);
             first = 1;
+            x = 32;
+            y = 0;
         }
         public void assignNewPosition(Viewport screen)
         {

@@ -280,4 +280,48 @@ namespace PieCollect.Tests
             Assert.Equal("32", GameRun.Of(nameof(Scenarios.CoOp), paid: true)["p2row"]);
         }
     }
+
+    /// <summary>Faults in the menus, the results and the saves without a device, each seen through the game.</summary>
+    public class FaultTests
+    {
+        [Fact]
+        public void HoldingAOnTheMenuChoosesOnce()
+        {
+            Assert.Equal("1", GameRun.Of(nameof(Scenarios.CreditsScreen), paid: true)["heldA"]);
+        }
+
+        [Fact]
+        public void CoOpWinnerCountsEachPlayersOwnPowerUps()
+        {
+            var run = GameRun.Of(nameof(Scenarios.CoOp), paid: true);
+            Assert.True(double.Parse(run["showsP2"]) > 0.85, run["showsP2"]);
+        }
+
+        [Fact]
+        public void PlayerTwosBoostingCountsAndStartsAfreshNextRound()
+        {
+            var run = GameRun.Of(nameof(Scenarios.CoOp), paid: true);
+            Assert.True(float.Parse(run["p2boosting"]) > 0, run["p2boosting"]);
+            Assert.Equal("0", run["p2boostingNext"]);
+        }
+
+        [Fact]
+        public void StatisticsWithNoDeviceAskForOneAndShowOnceChosen()
+        {
+            var run = GameRun.Of(nameof(Scenarios.NoDeviceStatistics), paid: true);
+            Assert.Equal("True", run["noDevice"]);
+            Assert.Equal("-1", run["state"]);
+            Assert.Equal("7", run["retried"]);
+        }
+
+        [Fact]
+        public void RoundWithNoDeviceEndsAndIsSavedOnTheDeviceChosenThen()
+        {
+            var run = GameRun.Of(nameof(Scenarios.NoDeviceRound), paid: true);
+            Assert.Equal("True", run["noDevice"]);
+            Assert.Equal("3", run["over"]);
+            Assert.Equal("1", run["menu"]);
+            Assert.Equal("1", run["save1"].Split('|')[3]);
+        }
+    }
 }

@@ -97,6 +97,17 @@ namespace PieCollect.Tests
             Push(ev);
         }
 
+        /// <summary>The window losing the focus, as SDL reports it when the player clicks another window.</summary>
+        public void FocusLost(IntPtr window)
+        {
+            byte* ev = stackalloc byte[64];
+            new Span<byte>(ev, 64).Clear();
+            *(uint*)ev = 0x200;
+            *(uint*)(ev + 8) = ((delegate* unmanaged<IntPtr, uint>)Export("SDL_GetWindowID"))(window);
+            ev[12] = 13;
+            Push(ev);
+        }
+
         void Push(byte* ev)
         {
             Changed = true;

@@ -384,6 +384,12 @@ namespace PieCollect.Tests
             d.Report("unlocked", d.Get<bool[]>("OptionScreen.unlocked")[6]);
             d.Tap(0, Pad.B);
             d.Report("back", d.State);
+            // A held on from one choice of Credits, through B back to the menu, chooses nothing more.
+            d.Hold(0, Pad.A);
+            d.WaitFor(() => d.State == 5, 10, "the credits");
+            d.Tap(0, Pad.B);
+            d.Report("heldA", d.State);
+            d.Release(0, Pad.A);
             ReportSave(d);
         }
 
@@ -451,6 +457,60 @@ namespace PieCollect.Tests
             d.Report("showsTotal", d.Shows(total.ToString(), 589, 158, 1.3f, true));
             d.Report("showsP1", d.Shows("P1", 589, 328, 1f, true));
             d.Report("showsTie", d.Shows("TIE", 589, 328, 1f, true));
+            // The same results for a round in which each scored 20 and only P1 took a power-up.
+            d.Set("score", 20);
+            d.Set("score2", 20);
+            d.Set("numPowerUps", 1);
+            d.Set("numPowerUpsP2", 0);
+            d.Set("timeinSafe1", 0f);
+            d.Set("timeinSafe2", 0);
+            d.Report("showsP2", d.Shows("P2", 589, 328, 1f, true));
+            // Next round P2 boosts; the round after starts P2's boosting afresh.
+            d.Tap(0, Pad.A);
+            d.CollectPie(1, "p2", "score2");
+            d.Pads.Triggers(1, 0, 1);
+            d.Frame(30);
+            d.Pads.Triggers(1, 0, 0);
+            d.RunIntoOrb();
+            d.Report("p2boosting", d.Get<Player>("p2").getSecondsBoosting());
+            d.Tap(0, Pad.A);
+            d.Report("p2boostingNext", d.Get<Player>("p2").getSecondsBoosting());
+        }
+
+        /// <summary>Splash and sign-in with the window out of focus, as after the player clicks another
+        /// window: the game opens its storage selector only while active, so no device is chosen.</summary>
+        static void StartToMenuUnfocused(Driver d)
+        {
+            d.WaitFor(() => d.State == 0, 600, "the splash");
+            d.Tap(0, Pad.A);
+            d.WaitFor(() => d.State == -1, 60, "the press-start screen");
+            d.Pads.FocusLost(d.Main.Window.Handle);
+            d.Tap(0, Pad.Start);
+            d.WaitFor(() => d.State == 1, 60, "the menu");
+            d.Frame(10);
+            d.Report("noDevice", d.Get<object>("device") == null);
+        }
+
+        public static void NoDeviceStatistics(Driver d)
+        {
+            StartToMenuUnfocused(d);
+            Choose(d, Statistics);
+            d.Frame(5);
+            d.Report("state", d.State);
+            d.WaitSaved();
+            d.Tap(0, Pad.Start);
+            Choose(d, Statistics);
+            d.Report("retried", d.State);
+        }
+
+        public static void NoDeviceRound(Driver d)
+        {
+            StartToMenuUnfocused(d);
+            LoseARound(d);
+            d.Report("over", d.State);
+            d.Tap(0, Pad.B);
+            d.Report("menu", d.State);
+            ReportSave(d);
         }
 
         public static void ExitGame(Driver d)
