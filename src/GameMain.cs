@@ -622,9 +622,7 @@ namespace PieCollect {
                     // Start in the same frame overrides the earlier choice. Only the first two
                     // branches play the spawn sound.
                     if (mainPlayer != PlayerIndex.One) {
-                        GamePadState padOne = GamePad.GetState(PlayerIndex.One);
-                        GamePadButtons buttonsOne = padOne.Buttons;
-                        if (buttonsOne.Start == ButtonState.Pressed) {
+                        if (GamePad.GetState(PlayerIndex.One).Buttons.Start == ButtonState.Pressed) {
                             secondPlayer = PlayerIndex.One;
 
                             p2.setSecondPlayer(secondPlayer);
@@ -643,9 +641,7 @@ namespace PieCollect {
                     }
                     
                     if (mainPlayer != PlayerIndex.Two) {
-                        GamePadState padOne = GamePad.GetState(PlayerIndex.Two);
-                        GamePadButtons buttonsOne = padOne.Buttons;
-                        if (buttonsOne.Start == ButtonState.Pressed) {
+                        if (GamePad.GetState(PlayerIndex.Two).Buttons.Start == ButtonState.Pressed) {
                             secondPlayer = PlayerIndex.Two;
 
                             p2.setSecondPlayer(secondPlayer);
@@ -663,9 +659,7 @@ namespace PieCollect {
                     }
                     
                     if (mainPlayer != PlayerIndex.Three) {
-                        GamePadState padTwo = GamePad.GetState(PlayerIndex.Three);
-                        GamePadButtons buttonsTwo = padTwo.Buttons;
-                        if (buttonsTwo.Start == ButtonState.Pressed) {
+                        if (GamePad.GetState(PlayerIndex.Three).Buttons.Start == ButtonState.Pressed) {
                             secondPlayer = PlayerIndex.Three;
 
                             p2.setSecondPlayer(secondPlayer);
@@ -680,9 +674,7 @@ namespace PieCollect {
                         }
                     }
                     if (mainPlayer != PlayerIndex.Four) {
-                        GamePadState padThree = GamePad.GetState(PlayerIndex.Four);
-                        GamePadButtons buttonsThree = padThree.Buttons;
-                        if (buttonsThree.Start == ButtonState.Pressed) {
+                        if (GamePad.GetState(PlayerIndex.Four).Buttons.Start == ButtonState.Pressed) {
                             secondPlayer = PlayerIndex.Four;
 
                             p2.setSecondPlayer(secondPlayer);
@@ -697,10 +689,8 @@ namespace PieCollect {
                         }
                     }
 
-                    GamePadState currentPadOne = GamePad.GetState(mainPlayer);
-                    GamePadButtons currentButtons = currentPadOne.Buttons;
                     // Pressing B on the main pad cancels back to the menu.
-                    if (currentButtons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.B == ButtonState.Pressed) {
                         gameState = 1;
                     }
 
@@ -742,12 +732,10 @@ namespace PieCollect {
                             for (int i = 0; i < SignedInGamer.SignedInGamers.Count; i++) {
                                 SignedInGamer foundGamer = SignedInGamer.SignedInGamers[i];
                                 if (!(foundGamer == null)) {
-                                    GamePadState playGamePad = GamePad.GetState(foundGamer.PlayerIndex);
-                                    GamePadButtons playButton = playGamePad.Buttons;
                                     // The first signed-in gamer who presses Start becomes the main
                                     // player. That PlayerIndex is passed to every menu and to p1
                                     // so they read that pad.
-                                    if (playButton.Start == ButtonState.Pressed) {
+                                    if (GamePad.GetState(foundGamer.PlayerIndex).Buttons.Start == ButtonState.Pressed) {
                                         mainGamer = foundGamer;
                                         mainPlayer = foundGamer.PlayerIndex;
 
@@ -956,9 +944,7 @@ namespace PieCollect {
                         // A manual blanket for p1 needs the Y button, p1.deployBlanket returning
                         // 1, exactly one stocked blanket, and no effect already active.
                         if (!pressedDeploy && !effectactive) {
-                            GamePadState padOne = GamePad.GetState(mainPlayer);
-                            GamePadButtons buttonsOne = padOne.Buttons;
-                            if (buttonsOne.Y == ButtonState.Pressed && p1.deployBlanket(OptionScreen) == 1) {
+                            if (GamePad.GetState(mainPlayer).Buttons.Y == ButtonState.Pressed && p1.deployBlanket(OptionScreen) == 1) {
                                 if (numberBlankets == 1) {
                                     effectnum = 5;
                                     effecting = true;
@@ -972,11 +958,9 @@ namespace PieCollect {
 
                         if (MenuScreen.gametype == 1) {
                             if (!pressedDeploy2 && !effectactive) {
-                                GamePadState padTwo = GamePad.GetState(secondPlayer);
-                                GamePadButtons buttonsTwo = padTwo.Buttons;
                                 // For p2 the manual blanket depends on blanketScheme2 being 1,
                                 // rather than on a call like p1's deployBlanket.
-                                if (buttonsTwo.Y == ButtonState.Pressed && OptionScreen.blanketScheme2 == 1) {
+                                if (GamePad.GetState(secondPlayer).Buttons.Y == ButtonState.Pressed && OptionScreen.blanketScheme2 == 1) {
                                     if (numberBlankets2 == 1) {
                                         effectnum = 5;
                                         effecting = true;
@@ -1000,11 +984,9 @@ namespace PieCollect {
                     p1.handleSpeedgauge(speedgauge);
                     p2.handleSpeedgauge(speedgauge2);
                             
-                    GamePadState checkForPause = GamePad.GetState(mainPlayer);
-                    GamePadButtons buttons = checkForPause.Buttons;
                     // The round pauses on Start from either player, when the Guide opens, or when
                     // the main pad disconnects.
-                    if (buttons.Start == ButtonState.Pressed || Guide.IsVisible || !GamePad.GetState(mainPlayer).IsConnected || (MenuScreen.gametype == 1 && GamePad.GetState(secondPlayer).Buttons.Start == ButtonState.Pressed)) {
+                    if (GamePad.GetState(mainPlayer).Buttons.Start == ButtonState.Pressed || Guide.IsVisible || !GamePad.GetState(mainPlayer).IsConnected || (MenuScreen.gametype == 1 && GamePad.GetState(secondPlayer).Buttons.Start == ButtonState.Pressed)) {
                         Pause.cursorindex = 0;
                         gamepaused = true;
                     }
@@ -1478,25 +1460,15 @@ namespace PieCollect {
                         }
                     }
                     //Back to menu
-                    GamePadState currentPadOne = GamePad.GetState(mainPlayer);
-                    GamePadButtons currentButtons = currentPadOne.Buttons;
-                    GamePadState currentPadTwo = GamePad.GetState(secondPlayer);
-                    GamePadButtons currentTwo = currentPadTwo.Buttons;
-
                     // B returns to the menu and A restarts. Both paths go through resetGame, which
                     // records this round's stats and starts a background save.
-                    if (currentButtons.B == ButtonState.Pressed || currentTwo.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.B == ButtonState.Pressed || GamePad.GetState(secondPlayer).Buttons.B == ButtonState.Pressed) {
                         resetGame();
                         gameState = 1;
                     }
 
                     //Restart game
-                    currentPadOne = GamePad.GetState(mainPlayer);
-                    currentButtons = currentPadOne.Buttons;
-                    currentPadTwo = GamePad.GetState(secondPlayer);
-                    currentTwo = currentPadTwo.Buttons;
-                    
-                    if (currentButtons.A == ButtonState.Pressed || currentTwo.A == ButtonState.Pressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.A == ButtonState.Pressed || GamePad.GetState(secondPlayer).Buttons.A == ButtonState.Pressed) {
                         resetGame();
                         roundTimeStart = DateTime.Now;
                         PlayerSpawn.Play();
@@ -1558,20 +1530,16 @@ namespace PieCollect {
                         timeSpentPaused += gameTime.ElapsedGameTime.Milliseconds;
                     }
 
-                    GamePadState currentPad = GamePad.GetState(mainPlayer);
                     // Leaving needs a full press and release of B. Acting on release stops the
                     // same press from being read by the screen returned to.
-                    if (currentPad.Buttons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.B == ButtonState.Pressed) {
                         buttonWasPressed = true;
                     }
-                    GamePadButtons currentButtons = GamePad.GetState(secondPlayer).Buttons;
-                    if (currentButtons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(secondPlayer).Buttons.B == ButtonState.Pressed) {
                         buttonWasPressed2 = true;
                     }
 
-                    currentPad = GamePad.GetState(mainPlayer);
-                    currentButtons = currentPad.Buttons;
-                    if (currentButtons.B == ButtonState.Released && buttonWasPressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.B == ButtonState.Released && buttonWasPressed) {
                         // The cursor goes back to the first entry, so the next visit opens at the
                         // top.
                         OptionScreen.cursorindex = 0;
@@ -1579,9 +1547,7 @@ namespace PieCollect {
                         gameState = prevGameState;
                         buttonWasPressed = false;
                     }
-                    currentPad = GamePad.GetState(secondPlayer);
-                    currentButtons = currentPad.Buttons;
-                    if (currentButtons.B == ButtonState.Released && buttonWasPressed2) {
+                    if (GamePad.GetState(secondPlayer).Buttons.B == ButtonState.Released && buttonWasPressed2) {
                         OptionScreen.cursorindex = 0;
                         OptionScreen.cursor.Position = OptionScreen.cursorPos[0];
                         gameState = prevGameState;
@@ -1614,15 +1580,11 @@ namespace PieCollect {
 
                     GraphicsDevice.Clear(Color.Black);
 
-                    GamePadState currentPad = GamePad.GetState(mainPlayer);
-                    GamePadButtons currentButtons = currentPad.Buttons;
-                    if (currentButtons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.B == ButtonState.Pressed) {
                         gameState = 1;
                     }
 
-                    currentPad = GamePad.GetState(secondPlayer);
-                    currentButtons = currentPad.Buttons;
-                    if (currentButtons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(secondPlayer).Buttons.B == ButtonState.Pressed) {
                         gameState = 1;
                     }
                 }
@@ -1632,8 +1594,7 @@ namespace PieCollect {
                     if (MediaPlayer.State == MediaState.Stopped && lastMediaState == MediaState.Playing) {
                         Song songOption = songMenu;
                         if (prevGameState == 2) {
-                            int colour = OptionScreen.colourScheme;
-                            switch (colour) {
+                            switch (OptionScreen.colourScheme) {
                                 case 0:
                                     songOption = songRed;
                                     break;
@@ -1672,39 +1633,29 @@ namespace PieCollect {
 
                     GraphicsDevice.Clear(Color.Black);
 
-                    GamePadState currentPad = GamePad.GetState(mainPlayer);
-                    if (currentPad.Buttons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.B == ButtonState.Pressed) {
                         buttonWasPressed = true;
                     }
-                    currentPad = GamePad.GetState(secondPlayer);
-                    if (currentPad.Buttons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(secondPlayer).Buttons.B == ButtonState.Pressed) {
                         buttonWasPressed2 = true;
                     }
 
-                    currentPad = GamePad.GetState(mainPlayer);
-                    GamePadButtons currentButtons = currentPad.Buttons;
-                    if (currentButtons.B == ButtonState.Released && buttonWasPressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.B == ButtonState.Released && buttonWasPressed) {
                         gameState = prevGameState;
                         buttonWasPressed = false;
                     }
-                    currentPad = GamePad.GetState(secondPlayer);
-                    currentButtons = currentPad.Buttons;
-                    if (currentButtons.B == ButtonState.Released && buttonWasPressed2) {
+                    if (GamePad.GetState(secondPlayer).Buttons.B == ButtonState.Released && buttonWasPressed2) {
                         gameState = prevGameState;
                         buttonWasPressed2 = false;
                     }
                 }
                 break;
             case 7: {
-                    GamePadState currentPad = GamePad.GetState(mainPlayer);
-                    GamePadButtons currentButtons = currentPad.Buttons;
-                    if (currentButtons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(mainPlayer).Buttons.B == ButtonState.Pressed) {
                         gameState = 1;
                     }
 
-                    currentPad = GamePad.GetState(secondPlayer);
-                    currentButtons = currentPad.Buttons;
-                    if (currentButtons.B == ButtonState.Pressed) {
+                    if (GamePad.GetState(secondPlayer).Buttons.B == ButtonState.Pressed) {
                         gameState = 1;
                     }
 
