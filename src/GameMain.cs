@@ -1942,15 +1942,15 @@ namespace PieCollect {
 
                     if (gamepaused) {
                         spriteBatch.Draw(pauseBackground, new Vector2(screen.Width / 2 - pauseBackground.Width / 2 + 16, 100), Color.White);
+                        Pause.restart.Draw(spriteBatch);
                         Pause.options.Draw(spriteBatch);
-                        Pause.options2.Draw(spriteBatch);
                         if (Guide.IsTrialMode) {
-                            Pause.blankOptions3.Draw(spriteBatch);
+                            Pause.fullgame.Draw(spriteBatch);
                         }
                         else {
-                            Pause.options3.Draw(spriteBatch);
+                            Pause.unlockables.Draw(spriteBatch);
                         }
-                        Pause.options4.Draw(spriteBatch);
+                        Pause.exit.Draw(spriteBatch);
 
                         Pause.cursor.Scale = 0.5f;
                         Pause.cursor.Draw(spriteBatch);

@@ -20,11 +20,11 @@ namespace PieCollect
 
         private PlayerIndex mainPlayer;
         private PlayerIndex secondPlayer;
+        public MenuButton restart;
         public MenuButton options;
-        public MenuButton options2;
-        public MenuButton options3;
-        public MenuButton options4;
-        public MenuButton blankOptions3;
+        public MenuButton unlockables;
+        public MenuButton exit;
+        public MenuButton fullgame;
         
         /// <summary>
         /// Declared but never read here; LoadContent sets Position directly.
@@ -56,35 +56,35 @@ namespace PieCollect
             buttonPos = new List<Vector2>(numOptions);
             
 
-            options = new MenuButton();
-            options.LoadContent(theContentManager, "MainMenu/restartgame");
-            options.Position = Position + new Vector2(20, 30);
+            restart = new MenuButton();
+            restart.LoadContent(theContentManager, "MainMenu/restartgame");
+            restart.Position = Position + new Vector2(20, 30);
             // Button order in buttonPos is the order the cursor steps through and the index
             // nextState matches on, so adding or reordering buttons changes what each index
             // returns.
+            buttonPos.Add(restart.Position);
+
+            options = new MenuButton();
+            options.LoadContent(theContentManager, "MainMenu/Options");
+            options.Position = Position + new Vector2(20, 60);
             buttonPos.Add(options.Position);
 
-            options2 = new MenuButton();
-            options2.LoadContent(theContentManager, "MainMenu/Options");
-            options2.Position = Position + new Vector2(20, 60);
-            buttonPos.Add(options2.Position);
+            unlockables = new MenuButton();
+            unlockables.LoadContent(theContentManager, "MainMenu/Unlockables");
+            unlockables.Position = Position + new Vector2(20, 90);
+            buttonPos.Add(unlockables.Position);
 
-            options3 = new MenuButton();
-            options3.LoadContent(theContentManager, "MainMenu/Unlockables");
-            options3.Position = Position + new Vector2(20, 90);
-            buttonPos.Add(options3.Position);
-
-            blankOptions3 = new MenuButton();
-            blankOptions3.LoadContent(theContentManager, "MainMenu/GetFull");
-            // Drawn at the same spot as options3 but never added to buttonPos, so it takes no
+            fullgame = new MenuButton();
+            fullgame.LoadContent(theContentManager, "MainMenu/GetFull");
+            // Drawn at the same spot as unlockables but never added to buttonPos, so it takes no
             // cursor slot and the menu keeps four positions.
-            blankOptions3.Source = new Rectangle(109, 0, 133, 19);
-            blankOptions3.Position = Position + new Vector2(20, 90);
+            fullgame.Source = new Rectangle(109, 0, 133, 19);
+            fullgame.Position = Position + new Vector2(20, 90);
 
-            options4 = new MenuButton();
-            options4.LoadContent(theContentManager, "MainMenu/Exit2");
-            options4.Position = Position + new Vector2(20, 120);
-            buttonPos.Add(options4.Position);
+            exit = new MenuButton();
+            exit.LoadContent(theContentManager, "MainMenu/Exit2");
+            exit.Position = Position + new Vector2(20, 120);
+            buttonPos.Add(exit.Position);
 
 
            
