@@ -174,10 +174,10 @@ namespace PieCollect
 
         public int collidePlayer(Player player)
         {
-            Circle player1 = player.getCircle();
-            Circle enemy = this.getCircle();
+            Circle playerCircle = player.getCircle();
+            Circle enemyCircle = this.getCircle();
 
-            if (enemy.Collision(player1))
+            if (enemyCircle.Collision(playerCircle))
             {
                 return 1;
             }

@@ -1567,8 +1567,8 @@ namespace PieCollect {
                         if (silenceUnlocked && !wasSilenceUnlocked) {
                             // The silence unlock starts a save right away, because it is earned
                             // outside a round and would otherwise wait for the next resetGame.
-                            Thread safeFileWriteThread = new Thread(SaveNewScores);
-                            safeFileWriteThread.Start();
+                            Thread saveFileWriteThread = new Thread(SaveNewScores);
+                            saveFileWriteThread.Start();
 
                             Thread bgThread = new Thread(DisplayUnlockOverlay);
                             bgThread.Start();
@@ -2077,9 +2077,9 @@ namespace PieCollect {
                         // The star count is rounded to a whole number before display. The inputs
                         // are whole seconds in the safe zone and boosting.
                         int stars = (int) System.Math.Round(EmployeeStars.calculateStars(score, orbsdestroyed, (int) seconds1, (int) System.Math.Floor(p1.getSecondsBoosting()), numPowerUps, (int) playTime1.TotalSeconds), 0);
-                        string starFloat = "" + stars;
-                        stringSize = font.MeasureString(starFloat);
-                        spriteBatch.DrawString(font, starFloat, new Vector2(posX + width - stringSize.X - END_GAME_RIGHT_BUFFER, 328), Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0);
+                        string starText = "" + stars;
+                        stringSize = font.MeasureString(starText);
+                        spriteBatch.DrawString(font, starText, new Vector2(posX + width - stringSize.X - END_GAME_RIGHT_BUFFER, 328), Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0);
                     }
                     else { //multiplayer end game
                         //placeholder positions and values
@@ -3107,8 +3107,8 @@ namespace PieCollect {
         }
 
         // Every reset starts a background save, whether or not the round was recorded.
-        Thread safeFileWriteThread = new Thread(SaveNewScores);
-        safeFileWriteThread.Start();
+        Thread saveFileWriteThread = new Thread(SaveNewScores);
+        saveFileWriteThread.Start();
 
         timeSpentPaused = 0;
 

@@ -36,9 +36,9 @@ namespace PieCollect
         {
             //creates a circle from the player's and the pie's centers and its radius
             //for easier and more accurate collision detection
-            Circle a = player.getCircle();
-            Circle b = this.getCircle();
-            if (b.Collision(a))
+            Circle playerCircle = player.getCircle();
+            Circle pieCircle = this.getCircle();
+            if (pieCircle.Collision(playerCircle))
             {
                 //player gets points for colliding with pie + reassigns new position to pie
                 assignNewPosition(screen);
@@ -53,11 +53,11 @@ namespace PieCollect
             return 0;
         }
 
-        public int SpawncollidePlayer(Player p1)
+        public int SpawncollidePlayer(Player player)
         {
             // Overwrites collider with a 16x16 box; Update restores the 32x32 one next frame.
             collider = new Rectangle((int)Position.X, (int)Position.Y, 16, 16);
-            if (collider.Intersects(p1.spawnCollider))
+            if (collider.Intersects(player.spawnCollider))
             {
                 return 1;
             }

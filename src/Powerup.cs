@@ -61,9 +61,9 @@ namespace PieCollect
         }
         public int collision(Player player, Viewport screen)
         {
-            Circle TheOtherCircle   = player.getCircle();
-            Circle PowerUpCircle = this.getCircle();
-            if (PowerUpCircle.Collision(TheOtherCircle))
+            Circle playerCircle = player.getCircle();
+            Circle powerupCircle = this.getCircle();
+            if (powerupCircle.Collision(playerCircle))
             {
                 // Collection moves the power-up and replays the opening row; 1 tells the caller it
                 // was collected.
@@ -88,12 +88,12 @@ namespace PieCollect
             int randomY = Rand.Next(50, screen.Height - 180);
             this.Position = new Vector2(randomX, randomY);
         }
-        public int SpawncollidePlayer(Player p1)
+        public int SpawncollidePlayer(Player player)
         {
             // Spawn checks use a 16x16 box, smaller than the 32x32 frame, and overwrite the
             // collider set in Update.
             collider = new Rectangle((int)Position.X, (int)Position.Y, 16, 16);
-            if (this.collider.Intersects(p1.spawnCollider))
+            if (this.collider.Intersects(player.spawnCollider))
             {
                 return 1;
             }
