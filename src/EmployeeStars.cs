@@ -22,7 +22,7 @@ namespace PieCollect
             //      Powerup usage can be around 10 usages max throughout a playthrough
             //      Orb distruction will be about the same for all so don't think about that - too large a variability (up to 5 per second)
 
-            double haven = ((double)(inSafeHaven + speedBoosting) / (double)gameplayTime);
+            double haven = (double)(inSafeHaven + speedBoosting) / gameplayTime;
             double powerUsage = ((double)(numPowerUps*20) / score);
 
             double usability = (haven + powerUsage) / 2;

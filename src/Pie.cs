@@ -72,9 +72,9 @@ namespace PieCollect
             // the same spot.
             Rand = new Random();
             //only assigns a valid position
-            int x = Rand.Next((int)(screen.TitleSafeArea.Left + 64), (int)(screen.TitleSafeArea.Right - 92));
+            int x = Rand.Next(screen.TitleSafeArea.Left + 64, screen.TitleSafeArea.Right - 92);
             // The wider bottom margin keeps pies farther from the lower edge than the top.
-            int y = Rand.Next((int)(screen.TitleSafeArea.Top + 64), (int)(screen.TitleSafeArea.Bottom - 196));
+            int y = Rand.Next(screen.TitleSafeArea.Top + 64, screen.TitleSafeArea.Bottom - 196);
             Position = new Vector2(x, y);
         }
 

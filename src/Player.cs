@@ -36,7 +36,7 @@ namespace PieCollect
         public int y;//animation y value
         float rotation;
         int timer;
-        float PI = (float)3.14;
+        float PI = 3.14f;
         public int animationend;
         public bool animated = true;
 
