@@ -609,7 +609,6 @@ namespace PieCollect
                         {
                             // Even at the end of the range the lock is set, so holding down does
                             // not keep retrying every frame.
-                            cursorindex = cursorindex;
                             timer = 0;
                             moved = true;
                         }
@@ -622,7 +621,6 @@ namespace PieCollect
                     }
                     else
                     {
-                        cursorindex = cursorindex;
                         timer = 0;
                         moved = true;
                     }
@@ -646,7 +644,6 @@ namespace PieCollect
                         }
                         else
                         {
-                            cursorindex = cursorindex;
                             timer = 0;
                             moved = true;
                         }
@@ -662,7 +659,6 @@ namespace PieCollect
                     // it will not allow them to move out of the range
                     else
                     {
-                        cursorindex = cursorindex;
                         timer = 0;
                         moved = true;
                     }
@@ -697,7 +693,6 @@ namespace PieCollect
                         }
                         else
                         {
-                            cursorindex = cursorindex;
                             timer = 0;
                             moved2 = true;
                         }
@@ -710,7 +705,6 @@ namespace PieCollect
                     }
                     else
                     {
-                        cursorindex = cursorindex;
                         timer = 0;
                         moved2 = true;
                     }
@@ -734,7 +728,6 @@ namespace PieCollect
                         }
                         else
                         {
-                            cursorindex = cursorindex;
                             timer = 0;
                             moved2 = true;
                         }
@@ -750,7 +743,6 @@ namespace PieCollect
                     // it will not allow them to move out of the range
                     else
                     {
-                        cursorindex = cursorindex;
                         timer = 0;
                         moved2 = true;
                     }
@@ -830,18 +822,14 @@ namespace PieCollect
          * Different cases will trigger, and output will vary. */
         public int AlterOption()
         {
-            GamePadState stateCmd = GamePad.GetState(mainPlayer);
-
             // These two pes set the pressed booleans back to false -
             // that is, insures that each button press only resolves to one
             // single button press.
-            if (stateCmd.Buttons.A == ButtonState.Released)
+            if (GamePad.GetState(mainPlayer).Buttons.A == ButtonState.Released)
                 pressed = false;
 
 
-            GamePadState stateCmd2 = GamePad.GetState(secondPlayer);
-
-            if (stateCmd2.Buttons.A == ButtonState.Released)
+            if (GamePad.GetState(secondPlayer).Buttons.A == ButtonState.Released)
                 pressed2 = false;
 
 
@@ -861,10 +849,8 @@ namespace PieCollect
             // This if statement executes the first command screen ..
             // ie which changes scheme is selected
 
-            GamePadState p1State = GamePad.GetState(mainPlayer);
-
             // if the first player presses a
-            if (p1State.Buttons.A == ButtonState.Pressed)
+            if (GamePad.GetState(mainPlayer).Buttons.A == ButtonState.Pressed)
             {
                 // check if this button has been pressed
                 if (pressed == false)

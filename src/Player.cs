@@ -65,7 +65,6 @@ namespace PieCollect
         public void Update(GameTime theGameTime)
         {
             timer++;//counts to update animation
-            KeyboardState kh = Keyboard.GetState();
 
             //moves collider for square
             this.collider = new Rectangle((int)this.Position.X,
