@@ -59,7 +59,7 @@ namespace PieCollect {
         private int johnunlockscore;
         
         //Gamestate values, keep in top/top configuration
-        public int gameState; //-2: MultiplayerOption Screen -1: OptionsScreen 0: Splash 1: MenuScreen 2: Game Loop 3:GameOver 4:Option 5: Credits 6: Unlockables 7: Leaderboard
+        public int gameState; //-2: MultiplayerOption Screen -1: PressStart Screen 0: Splash 1: MenuScreen 2: Game Loop 3:GameOver 4:Option 5: Credits 6: Unlockables 7: Leaderboard
         private int prevGameState;
 
         int spawnpickup;
@@ -699,7 +699,7 @@ namespace PieCollect {
 
                 // State -1 is the press-start screen. It opens the sign-in Guide once per visit,
                 // with signedIn marking that the prompt has been shown.
-                case -1: {//option Screen
+                case -1: {//press start screen
                     if (!signedIn && !Guide.IsVisible) {
                         //go sign in
                         Guide.ShowSignIn(4, false);
@@ -1681,7 +1681,7 @@ namespace PieCollect {
                     spriteBatch.Draw(pressStartP2Screen, Vector2.Zero, null, Color.White, 0.0f, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
                     break;
                 }
-                case -1: {//option Screen
+                case -1: {//press start screen
                     GraphicsDevice.Clear(Color.Black);
                     spriteBatch.Draw(pressStartScreen, Vector2.Zero, null, Color.White, 0.0f, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
                     break;

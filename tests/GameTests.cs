@@ -243,7 +243,7 @@ namespace PieCollect.Tests
         }
     }
 
-    /// <summary>The plain slips of issue 7, each seen through the game.</summary>
+    /// <summary>Slips in the saves, the co-op results, the trial, the pause and player two's start, each seen through the game.</summary>
     public class SlipTests
     {
         [Fact]
